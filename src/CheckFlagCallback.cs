@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback returning whether a flag holds.
+/// </summary>
+public delegate bool CheckFlagCallback();

@@ -1,0 +1,4 @@
+/// <summary>
+/// Events for the hero.
+/// </summary>
+public enum HeroEvents { Advance = 0, Stop = 1, Attacked = 2}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays menu effects scaled by the player's effects volume setting.
+/// </summary>
+public class MenuSoundsPlayer : MonoBehaviour
+{
+
+    public AudioClip SelectionSound;
+    public AudioClip BackSound;
+    public AudioSource SfxPlayer;
+
+    public float SelectionSoundVolume = 1;
+    public float BackSoundVolume = 1;
+
+    #region MONO
+
+    void Awake()
+    {
+        // Survives scene loads so a sound started just before leaving a menu keeps playing.
+        DontDestroyOnLoad(this.gameObject);
+    }
+
+    #endregion MONO
+
+
+    #region PUBLIC METHODS
+
+    /// <summary>
+    /// Any clip passed in plays at the selection volume.
+    /// </summary>
+    public void PlaySoundOneShot(AudioClip clip)
+    {
+        SfxPlayer.audio.PlayOneShot(clip, SelectionSoundVolume * Config.SfxVolumeRatio);
+    }
+
+    public void PlaySelectionSound()
+    {
+        SfxPlayer.audio.PlayOneShot(SelectionSound, SelectionSoundVolume * Config.SfxVolumeRatio);
+    }
+
+    public void PlayBackSound()
+    {
+        SfxPlayer.audio.PlayOneShot(BackSound, BackSoundVolume * Config.SfxVolumeRatio);
+    }
+
+    #endregion PUBLIC METHODS
+
+}

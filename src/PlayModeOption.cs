@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// How an animation plays.
+/// </summary>
+public enum PlayModeOption { Once=0, Looped=1, ClampForever=2 }

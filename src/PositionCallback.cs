@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Callback taking a world position.
+/// </summary>
+public delegate void PositionCallback(Vector3 position);
