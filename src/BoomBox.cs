@@ -393,11 +393,15 @@ public class BoomBox : MonoBehaviour
                     Events.OnHeroGoodBeat.Emit(this);
                     Events.OnScreenMessage.EmitParams(this, "Good!", Color.green);
                     break;
+                case BeatResult.Fail:
+                    Events.OnHeroBadBeat.Emit(this);
+                    break;
             }
 
 
             if(result != BeatResult.Fail)
             {
+                GameStats.LevelBeats++;
                 SoundUtils.PlayOneShotRandomSoundFromList(audio, VoiceBeatClips);
                 Events.OnHeroRightBeat.Emit(this);
             }
@@ -417,6 +421,7 @@ public class BoomBox : MonoBehaviour
             && _lastSilentBeatTime != CurrentStation.PreviousBeat)
         {
             _lastSilentBeatTime = CurrentStation.PreviousBeat;
+            GameStats.LevelBeats++;
             Events.OnHeroSilentBeat.Emit(this);
             Events.OnScreenMessage.EmitParams(this, "Missed!", Color.red);
         }

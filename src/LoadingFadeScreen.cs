@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Fades to black, loads GameStats.CurrentLevelName, then fades back in after the load.
+/// Fades to black, loads the level given to LoadLevel, then fades back in after the load.
 /// </summary>
 public class LoadingFadeScreen : MonoBehaviour {
 
@@ -47,7 +47,7 @@ public class LoadingFadeScreen : MonoBehaviour {
 					
 					// State becomes Out before loading so the screen stays black until
 					// OnLevelWasLoaded starts the fade in.
-					Application.LoadLevel(GameStats.CurrentLevelName);
+					Application.LoadLevel(_levelToLoad);
 				}
 				else if(_state == LoadingFadeScreenState.FadingIn)
 				{

@@ -54,11 +54,13 @@ public class Score : MonoBehaviour
         // gets it too.
         if(GameStats.LevelBeats == GameStats.ExcelentBeats)
         {
+            GameStats.PerfectBeat = true;
             _perfectBeatScore = PerfectBeatPoints;
         }
 
         if(GameStats.ZombiesMolested == 0)
         {
+            GameStats.PerfectStealth = true;
             _perfectSealthScore = PerfectStealthPoints;
         }
 
@@ -68,6 +70,7 @@ public class Score : MonoBehaviour
 
         if(GameStats.ZombiesExploded == GameStats.LevelZombies)
         {
+            GameStats.ZombiesExterminated = true;
             _zombiesExterminatedScore = ZombiesExterminatedPoints;
         }
 

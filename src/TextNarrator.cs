@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public delegate void SimpleCallback();
-
 /// <summary>
 /// Types each text one letter per NextLetterDelay, waits NextTextDelay, moves on, and raises
 /// OnTextsDisplayedCompleted after the last.
