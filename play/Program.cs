@@ -20,7 +20,8 @@ namespace Play
                 session.Run(line);
             }
             Console.WriteLine(Host.QuitRequested ? "-- quit" : "-- end of input");
-            return 0;
+            // A script that threw fails the run.
+            return Host.Log.Exists(line => line.StartsWith("Exception")) ? 1 : 0;
         }
     }
 }
