@@ -41,12 +41,13 @@ namespace Play
 
             Show(Make("Floor", main, Vector3.zero));
             Hero hero = Hero(main, gameCamera);
-            Zombie("Zombie", main, new Vector3(9, 1, -2));
+            Zombie("Zombie", main, new Vector3(9, 1, 0));
+            Zombie("Zombie2", main, new Vector3(9, 1, -5));
             Zombie("PatrolZombie", main, new Vector3(-10, 1, 4), Make("PathPoint1", main, new Vector3(-10, 1, 4)).transform, Make("PathPoint2", main, new Vector3(-10, 1, -2)).transform);
             Pickup<Battery>("Battery", main, new Vector3(3, 1, -1));
             Pickup<EnergyDrink>("EnergyDrink", main, new Vector3(-3, 1, -1));
             Pickup<Extinguisher>("Extinguisher", main, new Vector3(0, 1, -3));
-            Pickup<ExitDoor>("ExitDoor", main, new Vector3(6, 1, -8)).DestinationScene = "Score";
+            Pickup<ExitDoor>("ExitDoor", main, new Vector3(4, 1, -9)).DestinationScene = "Score";
 
             GameObject wall = Solid("Wall", main, new Vector3(0, 2, 6.5f), new Vector3(6, 4, 1), false);
             Show(wall);
@@ -83,7 +84,7 @@ namespace Play
                 if (name == "ExtinguisherSpread")
                 {
                     // The spray stuns the zombies that it reaches.
-                    Solid(effect, new Vector3(8, 2, 8), true);
+                    Solid(effect, new Vector3(12, 2, 12), true);
                     effect.AddComponent<ExtinguisherSpreadTrigger>();
                 }
             }
@@ -229,7 +230,7 @@ namespace Play
             boomBox.VoiceBeatClips = new List<AudioClip> { Sound("Voice1", 0.5f), Sound("Voice2", 0.5f) };
             boomBox.BeatAudioClips = new[] { Sound("Beat1", 0.1f), Sound("Beat2", 0.1f), Sound("Beat3", 0.1f) };
             boomBox.BeatSoundsVolumeScales = new[] { 1f, 1f, 1f };
-            boomBox.BeatDelays = new[] { 0.5f, 0.6f, 0.75f };
+            boomBox.BeatDelays = new[] { 0.8f, 0.9f, 1f };
             boomBox.SongsAudioClips = new[] { Sound("Song1", 30), Sound("Song2", 30), Sound("Song3", 30) };
             boomBox.SongsVolumeScales = new[] { 1f, 1f, 1f };
             boomBox.SongOffsets = new[] { 0.5f, 0.4f, 0.3f };
@@ -238,6 +239,9 @@ namespace Play
             boomBox.AdvertisementAudioClips = new[] { Sound("Advert1", 6), Sound("Advert2", 7) };
             boomBox.AdvertisementVolumeScales = new[] { 1f, 1f };
             boomBox.TuningSounds = new[] { Sound("Tuning1", 2), Sound("Tuning2", 2) };
+            // Long enough for the fifteen good beats in a row that explode a zombie.
+            boomBox.MinSongDuration = 20;
+            boomBox.MaxSongDuration = 30;
 
             GameHUD hud = go.AddComponent<GameHUD>();
             hud.EnergyBaseRect = new Rect(560, 440, 200, 16);
