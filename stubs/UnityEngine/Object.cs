@@ -25,14 +25,16 @@ namespace UnityEngine
 
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        public static Object Instantiate(Object original) { return Host.Clone(original); }
+        public static Object Instantiate(Object original) { return Host.Clone(original, null); }
 
+        /// <summary>The copy stands at the position, with the rotation, before it wakes.</summary>
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            Object copy = Host.Clone(original);
-            ((GameObject)copy).transform.position = position;
-            ((GameObject)copy).transform.rotation = rotation;
-            return copy;
+            return Host.Clone(original, transform =>
+            {
+                transform.position = position;
+                transform.rotation = rotation;
+            });
         }
 
         /// <summary>Takes effect at the end of the frame.</summary>

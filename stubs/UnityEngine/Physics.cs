@@ -1,35 +1,33 @@
-// Stand-in for the Unity engine: axis-aligned box colliders scaled by their transforms (rotation is
-// ignored), the trigger pass, CharacterController.Move and Physics.Raycast.
+// Stand-in for the Unity engine: axis-aligned boxes around their transforms' positions, scaled by
+// them (rotation is ignored), the trigger pass, CharacterController.Move and Physics.Raycast.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         public bool isTrigger;
 
-        internal virtual Vector3 HalfSize { get { return Vector3.zero; } }
-        internal virtual Vector3 Center { get { return transform.position; } }
+        internal abstract Vector3 HalfSize { get; }
 
+        /// <summary>The box around the transform's position.</summary>
         internal Box Bounds
         {
             get
             {
                 Vector3 half = HalfSize;
                 half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
-                return new Box(Center - half, Center + half);
+                return new Box(transform.position - half, transform.position + half);
             }
         }
     }
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
 
         internal override Vector3 HalfSize { get { return Vector3.Scale(size, transform.lossyScale) / 2; } }
-        internal override Vector3 Center { get { return transform.position + Vector3.Scale(center, transform.lossyScale); } }
     }
 
     /// <summary>A box radius wide and height tall around its position.</summary>
@@ -181,14 +179,17 @@ namespace UnityEngine
 
         static void Tell(Collider a, Collider b, string message)
         {
-            foreach (Collider[] pair in new[] { new[] { a, b }, new[] { b, a } })
+            Send(a, b, message);
+            Send(b, a, message);
+        }
+
+        static void Send(Collider to, Collider other, string message)
+        {
+            if (!to.destroyed && !other.destroyed && to.gameObject.activeInHierarchy && other.gameObject.activeInHierarchy)
             {
-                if (!a.destroyed && !b.destroyed && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy)
+                foreach (Component c in to.gameObject.components.ToArray())
                 {
-                    foreach (Component c in pair[0].gameObject.components.ToArray())
-                    {
-                        Host.Send(c, message, pair[1]);
-                    }
+                    Host.Send(c, message, other);
                 }
             }
         }
