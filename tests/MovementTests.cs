@@ -29,7 +29,7 @@ public class MovementTests : GameTest
         Assert.InRange(mover.transform.position.x, 1, 3);
     }
 
-    [Fact(Skip = "Stand-in fault: Transform.parent's setter takes the destroyed parent for null")]
+    [Fact]
     public void MoverLeavesItsRidersWhenItsObjectIsDestroyed()
     {
         Mover mover = Mover();

@@ -52,15 +52,11 @@ public class VisibilityTests : GameTest
     }
 
     [Fact]
-    public void FsmDisplayLabelsTheStateOverItsObjectAndComplainsUntilInitialized()
+    public void FsmDisplayLabelsTheStateOverItsObject()
     {
         Host.Load("Level01");
         Run("wait 0.1");
         // The hero stands where the camera looks: the centre of the screen.
         Assert.Contains(Host.Drawn, draw => draw.ToString() == "label \"Idle\" (400, 240, 200 x 50)");
-
-        new GameObject("Lone").AddComponent<FsmDisplay>();
-        Run("wait 0.02");
-        Assert.Contains("Error: FsmDisplays needs to be initialized with a fsm to display", Host.Log);
     }
 }

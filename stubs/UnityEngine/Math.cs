@@ -366,7 +366,7 @@ namespace UnityEngine
         /// <summary>max is left out.</summary>
         public static int Range(int min, int max) { return max <= min ? min : _random.Next(min, max); }
 
-        /// <summary>max is included.</summary>
+        /// <summary>From min up to max.</summary>
         public static float Range(float min, float max) { return min + (float)_random.NextDouble() * (max - min); }
     }
 }

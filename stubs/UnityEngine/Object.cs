@@ -82,7 +82,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); }
         }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -244,15 +244,15 @@ namespace UnityEngine
 
         internal Vector3 lossyScale
         {
-            get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
+            get { return _parent is null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
         }
 
         public Vector3 position
         {
-            get { return _parent == null ? localPosition : _parent.position + _parent.rotation * Vector3.Scale(_parent.lossyScale, localPosition); }
+            get { return _parent is null ? localPosition : _parent.position + _parent.rotation * Vector3.Scale(_parent.lossyScale, localPosition); }
             set
             {
-                if (_parent == null)
+                if (_parent is null)
                 {
                     localPosition = value;
                     return;
@@ -265,8 +265,8 @@ namespace UnityEngine
 
         public Quaternion rotation
         {
-            get { return _parent == null ? localRotation : _parent.rotation * localRotation; }
-            set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
+            get { return _parent is null ? localRotation : _parent.rotation * localRotation; }
+            set { localRotation = _parent is null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
 
         /// <summary>Setting it keeps the world position and rotation.</summary>
@@ -277,12 +277,12 @@ namespace UnityEngine
             {
                 Vector3 worldPosition = position;
                 Quaternion worldRotation = rotation;
-                if (_parent != null)
+                if (_parent is not null)
                 {
                     _parent.children.Remove(this);
                 }
                 _parent = value;
-                if (_parent != null)
+                if (_parent is not null)
                 {
                     _parent.children.Add(this);
                 }

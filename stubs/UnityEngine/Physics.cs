@@ -57,7 +57,7 @@ namespace UnityEngine
                         continue;
                     }
                     Box box = other.Bounds;
-                    if (from.Shifted(axis, step).Overlaps(box) && !from.Overlaps(box))
+                    if (from.Swept(axis, step).Overlaps(box) && !from.Overlaps(box))
                     {
                         step = motion[axis] > 0 ? box.min[axis] - from.max[axis] : box.max[axis] - from.min[axis];
                         Vector3 normal = Vector3.zero;
@@ -209,12 +209,19 @@ namespace UnityEngine
             this.max = max;
         }
 
-        public Box Shifted(int axis, float step)
+        /// <summary>All that the box passes over in a step along the axis.</summary>
+        public Box Swept(int axis, float step)
         {
-            Box moved = this;
-            moved.min[axis] += step;
-            moved.max[axis] += step;
-            return moved;
+            Box swept = this;
+            if (step > 0)
+            {
+                swept.max[axis] += step;
+            }
+            else
+            {
+                swept.min[axis] += step;
+            }
+            return swept;
         }
 
         public bool Overlaps(Box other)
