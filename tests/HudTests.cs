@@ -9,7 +9,7 @@ public class HudTests : LevelTest
     }
 
     [Fact]
-    public void EnergyDrainsStepByStepTheBarShrinksAndTurnsLowAndAtZeroTheLanternAndRadioGoOff()
+    public void EnergyDrainsStepByStepTheBarShrinksAndTurnsLowAndAtZeroTheLightsAndRadioGoOffAndZombiesTurnAlert()
     {
         GameHUD hud = BoomBox.GetComponent<GameHUD>();
         hud.TimeToDecreaseEnergy = 1;
@@ -39,6 +39,10 @@ public class HudTests : LevelTest
         Assert.False(Shows("Spectrum"));
         Assert.False(BoomBox.CurrentStation.Active);
         Assert.False(Sounds(BoomBox.CurrentStation.Audio.clip.name));
+        foreach (string name in new[] { "Zombie", "Zombie2", "PatrolZombie" })
+        {
+            Assert.Equal(ZombieStates.Alert, Find<Zombie>(name).State);
+        }
         Run("wait 1.1");
         Assert.Equal(0, GameStats.Energy);
     }

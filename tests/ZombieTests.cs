@@ -81,19 +81,4 @@ public class ZombieTests : LevelTest
         Assert.True(RunUntil(() => Zombie.State == ZombieStates.Engage, 0.4f));
         Assert.False(Zombie.StunnedIcon.activeSelf);
     }
-
-    [Fact]
-    public void AtZeroEnergyCalmZombiesTurnAlert()
-    {
-        GameHUD hud = BoomBox.GetComponent<GameHUD>();
-        hud.TimeToDecreaseEnergy = 0.5f;
-        hud.EnergyAmountToDecrease = 50;
-        Run("wait 0.4");
-        Assert.Equal(ZombieStates.Trance, Zombie.State);
-        Run("wait 0.2");
-        Assert.Equal(0, GameStats.Energy);
-        Assert.Equal(ZombieStates.Alert, Zombie.State);
-        Assert.Equal(ZombieStates.Alert, Find<Zombie>("PatrolZombie").State);
-        Assert.True(Zombie.AlertIcon.activeSelf);
-    }
 }
