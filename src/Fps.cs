@@ -11,7 +11,7 @@ public class Fps : MonoBehaviour
 	
 	void Start()
 	{
-        _timeA = Time.timeSinceLevelLoad;
+        _timeA = Time.time;
 		// Kept alive across level loads so the counter stays on screen.
 		DontDestroyOnLoad(this);
     }
@@ -19,12 +19,12 @@ public class Fps : MonoBehaviour
 	void Update() {
         // Counts frames in windows just over one second; the +1 counts the frame that closes the
         // window.
-        if (Time.timeSinceLevelLoad - _timeA <= 1f)
+        if (Time.time - _timeA <= 1f)
             _fps++;
         else
 		{
             _lastFPS = _fps + 1;
-            _timeA = Time.timeSinceLevelLoad;
+            _timeA = Time.time;
             _fps = 0;
         }
     }

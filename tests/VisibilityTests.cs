@@ -49,6 +49,9 @@ public class VisibilityTests : GameTest
         Host.Load("MainMenu");
         Run("wait 0.02");
         Assert.True(Shows("Fps: 51"));
+        // Its windows stay a second long across the load.
+        Run("wait 3.5");
+        Assert.True(Shows("Fps: 51"));
     }
 
     [Fact]
