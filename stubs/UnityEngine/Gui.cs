@@ -13,7 +13,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60;
+        internal float fieldOfView = 60;
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main { get { return Array.Find(allCameras, c => c.tag == "MainCamera"); } }

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        public float length { get; private set; }
+        internal float length { get; private set; }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {

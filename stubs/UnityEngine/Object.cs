@@ -178,12 +178,12 @@ namespace UnityEngine
         /// <summary>Active scene objects only.</summary>
         public static GameObject Find(string name)
         {
-            return Host.objects.Find(go => !go.destroyed && go.activeInHierarchy && go.name == name);
+            return Host.objects.Find(go => go.activeInHierarchy && go.name == name);
         }
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
-            return Host.objects.Find(go => !go.destroyed && go.activeInHierarchy && go.tag == tag);
+            return Host.objects.Find(go => go.activeInHierarchy && go.tag == tag);
         }
     }
 

@@ -33,8 +33,8 @@ namespace UnityEngine
     /// <summary>A box radius wide and height tall around its position.</summary>
     public class CharacterController : Collider
     {
-        public float radius = 0.5f;
-        public float height = 2f;
+        internal float radius = 0.5f;
+        internal float height = 2f;
 
         internal override Vector3 HalfSize { get { return Vector3.Scale(new Vector3(radius, height / 2, radius), transform.lossyScale); } }
 
@@ -106,7 +106,7 @@ namespace UnityEngine
             List<Collider> live = new List<Collider>();
             foreach (GameObject go in Host.objects)
             {
-                if (!go.destroyed && go.activeInHierarchy)
+                if (go.activeInHierarchy)
                 {
                     foreach (Component c in go.components)
                     {
