@@ -78,7 +78,8 @@ namespace Play
             foreach (string name in Enum.GetNames(typeof(InstantSfxNames)))
             {
                 GameObject effect = Make(name, effects.transform, Vector3.zero);
-                effect.AddComponent<ParticleSystem>();
+                // ReusableInstantSfx plays the particles when it is activated.
+                effect.AddComponent<ParticleSystem>().playOnAwake = false;
                 effect.AddComponent<AudioSource>().clip = Sound(name, 0.5f);
                 effect.AddComponent<ReusableInstantSfx>();
                 if (name == "ExtinguisherSpread")
@@ -203,8 +204,12 @@ namespace Play
             zombie.StunnedIcon = Icon<StunnedIcon>(go);
             zombie.RageParticles = Make("RageParticles", go.transform, Vector3.zero);
             zombie.DanceParticles = Make("DanceParticles", go.transform, Vector3.zero);
-            zombie.RageParticles.AddComponent<ParticleSystem>().loop = true;
-            zombie.DanceParticles.AddComponent<ParticleSystem>().loop = true;
+            // The zombie shows each while it rages or dances.
+            foreach (GameObject particles in new[] { zombie.RageParticles, zombie.DanceParticles })
+            {
+                particles.AddComponent<ParticleSystem>().loop = true;
+                particles.SetActive(false);
+            }
             zombie.ExplodeSounds = new List<AudioClip> { Sound("ZombieExplode", 1) };
             zombie.AnnoyedSounds = new List<AudioClip> { Sound("ZombieAnnoyed", 1) };
             zombie.AlertSounds = new List<AudioClip> { Sound("ZombieAlert", 1) };

@@ -74,8 +74,14 @@ namespace Play
 
         static GameObject MenuSoundsPlayerPrefab()
         {
+            // The shared menu music is the player's own source, so that Dispose stops it; the
+            // effects sound from a child, out of the music's volume.
             GameObject go = new GameObject("MenuSoundsPlayer");
-            AudioSource sfx = go.AddComponent<AudioSource>();
+            AudioSource music = go.AddComponent<AudioSource>();
+            music.clip = Sound("MenuMusic", 60);
+            music.loop = true;
+            go.AddComponent<SetMusicVolumeRatio>();
+            AudioSource sfx = Make("SfxPlayer", go.transform, Vector3.zero).AddComponent<AudioSource>();
             sfx.playOnAwake = false;
             MenuSoundsPlayer player = go.AddComponent<MenuSoundsPlayer>();
             player.SfxPlayer = sfx;

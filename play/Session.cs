@@ -95,7 +95,7 @@ namespace Play
                 Renderer renderer = go.renderer;
                 if (renderer != null && renderer.enabled && go.activeInHierarchy)
                 {
-                    _out.WriteLine("  {0} at {1} {2}", go.name, go.transform.position, renderer.material == null ? string.Empty : renderer.material.name);
+                    _out.WriteLine("  {0} at {1} {2}", go.name, go.transform.position, renderer.sharedMaterial == null ? string.Empty : renderer.sharedMaterial.name);
                 }
             }
             _out.WriteLine("sounds:");

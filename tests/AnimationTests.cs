@@ -25,16 +25,22 @@ public class AnimationTests : GameTest
             animation.PlayMode = mode;
             animation.Frames = new Texture[] { new Texture2D(1, 1) { name = "f0" }, new Texture2D(1, 1) { name = "f1" }, new Texture2D(1, 1) { name = "f2" } };
         }
-        GameObject target = new GameObject("Target");
-        target.AddComponent<Renderer>().material = new Material("Target");
-        GameObject go = new GameObject("Animator");
+        _animator = Animator("Target", container, new Material("Base"));
+    }
+
+    static TextureAnimator Animator(string targetName, GameObject container, Material baseMaterial)
+    {
+        GameObject target = new GameObject(targetName);
+        target.AddComponent<Renderer>().material = new Material(targetName);
+        GameObject go = new GameObject(targetName + "Animator");
         go.SetActive(false);
-        _animator = go.AddComponent<TextureAnimator>();
-        _animator.AnimationTarget = target;
-        _animator.AnimationContainer = container;
-        _animator.BaseMaterial = new Material("Base");
+        TextureAnimator animator = go.AddComponent<TextureAnimator>();
+        animator.AnimationTarget = target;
+        animator.AnimationContainer = container;
+        animator.BaseMaterial = baseMaterial;
         go.SetActive(true);
-        _animator.Initialize();
+        animator.Initialize();
+        return animator;
     }
 
     [Fact]
@@ -56,6 +62,13 @@ public class AnimationTests : GameTest
         Step("f1");
         _animator.Play();
         Step("f0", "wait 0");
+
+        // A second animator given the same BaseMaterial animates only its own target.
+        _animator.Stop();
+        TextureAnimator other = Animator("Other", _animator.AnimationContainer, _animator.BaseMaterial);
+        other.PlayTextureAnimation("Once");
+        Step("f0");
+        Assert.Equal("f1", other.AnimationTarget.renderer.material.mainTexture.name);
     }
 
     [Fact]

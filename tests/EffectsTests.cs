@@ -73,17 +73,27 @@ public class EffectsTests : GameTest
         looping.gameObject.SetActive(false);
         Assert.False(looping.isPlaying);
 
-        ParticleSystem burst = new GameObject("Burst").AddComponent<ParticleSystem>();
-        burst.Play();
+        ParticleSystem burst = Burst("Burst");
         CreateFxOnDestroy fx = burst.gameObject.AddComponent<CreateFxOnDestroy>();
-        fx.SpecialFxPrefab = Host.Asset(() => new GameObject("Fx"));
+        fx.SpecialFxPrefab = Host.Asset(() => Burst("Fx").gameObject);
         burst.transform.position = new Vector3(1, 2, 3);
-        burst.gameObject.AddComponent<DestroyParticles>();
         Run("wait 0.9");
         Assert.True(burst != null);
         Run("wait 0.2");
         Assert.True(burst == null);
         Assert.Equal(new Vector3(1, 2, 3), GameObject.Find("Fx(Clone)").transform.position);
+        Run("wait 0.8");
+        Assert.NotNull(GameObject.Find("Fx(Clone)"));
+        Run("wait 0.3");
+        Assert.Null(GameObject.Find("Fx(Clone)"));
+    }
+
+    /// <summary>Particles that play by themselves and whose object goes when they end.</summary>
+    static ParticleSystem Burst(string name)
+    {
+        ParticleSystem particles = new GameObject(name).AddComponent<ParticleSystem>();
+        particles.gameObject.AddComponent<DestroyParticles>();
+        return particles;
     }
 
     [Fact]

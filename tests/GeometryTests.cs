@@ -40,20 +40,20 @@ public class GeometryTests : GameTest
         Assert.Equal(new[] { 0, 2, 1, 2, 3, 1 }, mesh.triangles);
         Assert.All(mesh.normals, normal => Assert.Equal(new Vector3(0, 0, -1), normal));
         Assert.Equal(new Vector3(1, 2, 3), go.transform.position);
-        Assert.Same(material, go.renderer.material);
+        Assert.Same(material, go.renderer.sharedMaterial);
 
         Host.Assets["Materials/Floor"] = new Material("Floor");
         plane.SetMaterial("Materials/Floor");
-        Assert.Same(Host.Assets["Materials/Floor"], go.renderer.material);
+        Assert.Same(Host.Assets["Materials/Floor"], go.renderer.sharedMaterial);
         plane.SetMaterial("Materials/None");
-        Assert.Null(go.renderer.material);
+        Assert.Null(go.renderer.sharedMaterial);
 
         go.transform.position = new Vector3(4, 5, 6);
         GraphicsUtils.InitializePlaneWithin(go, new Vector2(3, 2), material);
         Assert.Equal(new Vector3(3, -2, 0), go.GetComponent<MeshFilter>().mesh.vertices[1]);
-        Assert.Same(material, go.renderer.material);
+        Assert.Same(material, go.renderer.sharedMaterial);
         GraphicsUtils.SetMaterialAtPlaneWithin(go, null);
-        Assert.Null(go.renderer.material);
+        Assert.Null(go.renderer.sharedMaterial);
         GameObject bare = new GameObject("Bare");
         GraphicsUtils.InitializePlaneWithin(bare, Vector2.zero, material);
         GraphicsUtils.SetMaterialAtPlaneWithin(bare, material);

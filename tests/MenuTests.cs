@@ -138,9 +138,12 @@ public class MenuTests : GameTest
         Assert.Equal("Story", Scene);
 
         Host.Load("Intro");
-        Run("wait 0.1", "click 720 440");
+        Run("wait 0.1");
+        Assert.Contains("MenuMusic at 0.30", Host.Sounds());
+        Run("click 720 440");
         Assert.Equal("Level01", Scene);
         Assert.Null(GameObject.Find("MenuSoundsPlayer(Clone)"));
+        Assert.False(Sounds("MenuMusic"));
     }
 
     [Fact]

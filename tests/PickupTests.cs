@@ -26,13 +26,13 @@ public class PickupTests : LevelTest
     {
         Assert.True(WalkTo(GameObject.Find("EnergyDrink").transform.position));
         Assert.Null(GameObject.Find("EnergyDrink"));
-        Material body = Hero.BodyRenderer.material;
+        Material body = Hero.BodyRenderer.sharedMaterial;
         Assert.Equal(Color.yellow, body.color);
-        Assert.Equal(Color.yellow, Hero.HairRenderer.material.color);
+        Assert.Equal(Color.yellow, Hero.HairRenderer.sharedMaterial.color);
         Assert.Equal(10, Stride(0.5f), 1);
         Run("wait 3.5");
         Assert.Equal(Color.white, body.color);
-        Assert.Equal(new Color(0.4f, 0.2f, 0.1f), Hero.HairRenderer.material.color);
+        Assert.Equal(new Color(0.4f, 0.2f, 0.1f), Hero.HairRenderer.sharedMaterial.color);
         Assert.Equal(5, Stride(0.5f), 1);
     }
 

@@ -13,7 +13,7 @@ public class ZombieTests : LevelTest
         Assert.Equal(ZombieStates.Trance, patrol.State);
         Assert.InRange(patrol.Position.z, 1.5f, 2.5f);
         // Tapping in time keeps the zombies in trance, so the patrol goes on to the second point and back.
-        Material skin = Zombie.ZombieMainRenderer.material;
+        Material skin = Zombie.ZombieMainRenderer.sharedMaterial;
         while (patrol.Position.z > -1.4f && Time.time < 10)
         {
             TapBeat();

@@ -179,10 +179,12 @@ namespace UnityEngine
     }
 
     /// <summary>Plays for its duration, for ever when it loops.</summary>
+    /// <summary>Plays for its duration, for ever when looping; with playOnAwake it plays when its object wakes or is activated.</summary>
     public class ParticleSystem : Component
     {
         public float duration = 1;
         public bool loop;
+        public bool playOnAwake = true;
 
         bool _playing;
         float _start;
@@ -197,20 +199,46 @@ namespace UnityEngine
 
         public void Stop() { _playing = false; }
 
+        internal override void EngineAwake() { EngineActivate(); }
+
+        internal override void EngineActivate()
+        {
+            if (playOnAwake)
+            {
+                Play();
+            }
+        }
+
         /// <summary>No particles are simulated, so there are none to remove.</summary>
         public void Clear() { }
     }
 
+    /// <summary>The first read of material after an assignment gives this renderer its own copy; sharedMaterial makes none.</summary>
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material material;
+        public Material sharedMaterial;
+
+        public Material material
+        {
+            get
+            {
+                if (sharedMaterial != null && !ReferenceEquals(sharedMaterial.owner, this))
+                {
+                    sharedMaterial = new Material(sharedMaterial) { owner = this };
+                }
+                return sharedMaterial;
+            }
+            set { sharedMaterial = value; }
+        }
     }
 
     public class Material : Object
     {
         readonly Dictionary<string, Color> _colors = new Dictionary<string, Color>();
         readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
+
+        internal Renderer owner;
 
         public Texture mainTexture;
 

@@ -207,6 +207,9 @@ namespace UnityEngine
 
         /// <summary>The engine's own work when the component wakes up.</summary>
         internal virtual void EngineAwake() { }
+
+        /// <summary>The engine's own work when the awoken component's object is activated again.</summary>
+        internal virtual void EngineActivate() { }
     }
 
     public class Behaviour : Component
