@@ -402,7 +402,7 @@ public class BoomBox : MonoBehaviour
             if(result != BeatResult.Fail)
             {
                 GameStats.LevelBeats++;
-                SoundUtils.PlayOneShotRandomSoundFromList(audio, VoiceBeatClips);
+                SoundUtils.PlayOneShotRandomSoundFromList(audio, VoiceBeatClips, Config.SpeechVolumeRatio);
                 Events.OnHeroRightBeat.Emit(this);
             }
             

@@ -64,9 +64,9 @@ public class LoadingFadeScreen : MonoBehaviour {
 		
 		if(_state == LoadingFadeScreenState.FadingIn || _state == LoadingFadeScreenState.FadingOut)
 		{
-			// Alpha uses the accumulator in seconds as t, clamped to 0..1; e.g. 0.25 s into a fade
-			// out gives alpha 0.25.
-			GUI.color = new Color(0, 0, 0, Mathf.Lerp(_fadeFrom, _fadeTo, _accumulator));
+			// Alpha follows the share of FadeLength gone; e.g. 0.25 s into a 0.5 s fade out gives
+			// alpha 0.5.
+			GUI.color = new Color(0, 0, 0, Mathf.Lerp(_fadeFrom, _fadeTo, _accumulator / FadeLength));
 		
 			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), FadeTexture);
 		}

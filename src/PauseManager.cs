@@ -44,7 +44,7 @@ public class PauseManager : MonoBehaviour
 		{
 			// This object must live outside MainParent, or it would deactivate itself and stop
 			// drawing the menu.
-			MainParent.gameObject.SetActiveRecursively(false);
+			MainParent.gameObject.SetActive(false);
 			IsPaused = true;
 			_pauseAudioListener.enabled = true;
 		}
@@ -66,7 +66,7 @@ public class PauseManager : MonoBehaviour
 			
 			if(GUI.Button(PlayButtonRect, string.Empty, PlayButtonSytle))
 			{
-				MainParent.gameObject.SetActiveRecursively(true);
+				MainParent.gameObject.SetActive(true);
 				IsPaused = false;
 				_pauseAudioListener.enabled = false;
 				

@@ -85,6 +85,19 @@ public class StorySlides : MonoBehaviour
 	private void Update()
 	{
         _timeCount += Time.deltaTime;
+        if(Input.GetKeyDown(KeyCode.Escape))
+        {
+            this.exit();
+            return;
+        }
+        if(Input.GetKeyDown(KeyCode.Return))
+        {
+            // Return ends the slide at once, in place, as its delay running out does below.
+            _slideRects[_currentSlideIndex] = Frame;
+            _slidesAlphaValues[_currentSlideIndex] = 1f;
+            _isAppearing = false;
+            _timeCount = Delays[_currentSlideIndex];
+        }
         if(_isAppearing)
         {
             // The last frame of movement can overshoot or fall short of Frame because movement is

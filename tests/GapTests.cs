@@ -27,7 +27,7 @@ public class GapTests : LevelTest
         Host.Scenes["Fade"] = () =>
         {
             LoadingFadeScreen screen = new GameObject("Fade").AddComponent<LoadingFadeScreen>();
-            screen.FadeLength = 1;
+            screen.FadeLength = 0.5f;
             screen.FadeTexture = new Texture2D(2, 2) { name = "Black" };
         };
         Host.Load("Fade");
@@ -37,13 +37,13 @@ public class GapTests : LevelTest
         Assert.False(Shows("Black"));
 
         fade.LoadLevel("Credits");
-        Run("wait 0.5");
+        Run("wait 0.26");
         Assert.InRange(Host.Drawn.Find(draw => draw.Text == "Black").Color.a, 0.45f, 0.55f);
-        Run("wait 0.52");
+        Run("wait 0.26");
         Assert.Equal("Credits", Application.loadedLevelName);
-        Run("wait 0.5");
+        Run("wait 0.24");
         Assert.InRange(Host.Drawn.Find(draw => draw.Text == "Black").Color.a, 0.45f, 0.55f);
-        Run("wait 0.52");
+        Run("wait 0.26");
         Assert.False(Shows("Black"));
     }
 }

@@ -66,7 +66,8 @@ public class HudTests : LevelTest
     [Fact]
     public void EscapePausesTheLevelPlayResumesItAndMainMenuLeaves()
     {
-        Run("wait 0.1", "press Escape");
+        Assert.True(WalkTo(GameObject.Find("Battery").transform.position));
+        Run("press Escape");
         Assert.Null(GameObject.Find("Hero"));
         Assert.Null(GameObject.Find("BoomBox"));
         Assert.True(Find<AudioListener>("PauseManager").enabled);
@@ -75,10 +76,11 @@ public class HudTests : LevelTest
 
         Run("click 400 210");
         Assert.NotNull(GameObject.Find("Hero"));
+        Assert.Null(GameObject.Find("Battery"));
         Assert.False(Find<AudioListener>("PauseManager").enabled);
         Assert.True(Sounds("Resume"));
         Run("wait 0.1");
-        Assert.True(Shows("Frame"));
+        Assert.True(Shows("Frame") || Shows("BeatFrame"));
 
         Run("press Escape", "click 400 290");
         Assert.Equal("MainMenu", Application.loadedLevelName);

@@ -44,12 +44,13 @@ public class LevelTests : LevelTest
     public void TapsNearABeatShootGoodWavesAndMissedBeatsAndNoiseShootTheirs()
     {
         BoomBox.NoiseTimeLimit = 0.5f;
+        Config.SpeechVolumeRatio = 0.5f;
         Assert.True(RunUntil(() => Shows("1"), 3));
         Assert.True(RunUntil(() => Shows("GO!!"), 2));
 
         TapBeat();
         Assert.True(Shows("Excellent!!"));
-        Assert.True(Sounds("Voice1") || Sounds("Voice2"));
+        Assert.Contains(Host.Sounds(), sound => sound.StartsWith("Voice") && sound.EndsWith(" at 0.50"));
         Assert.Equal(Hero.Position, GameObject.Find("ExcellentWave").transform.position);
 
         TapBeat(0.2f);

@@ -176,5 +176,10 @@ public class MenuTests : GameTest
         Run("wait 0.1");
         Assert.False(Shows("Enter:  Next"));
         Assert.False(Shows("Escape: Skip"));
+        Run("press Return");
+        Assert.Equal(40, Drawn("Slide1").Rect.y);
+        Assert.True(Shows("Slide2"));
+        Run("press Escape");
+        Assert.Equal("Level01", Scene);
     }
 }
