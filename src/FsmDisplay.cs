@@ -33,6 +33,10 @@ public class FsmDisplay : MonoBehaviour
 	
 	void OnGUI()
 	{
+		if(_fsm == null)
+		{
+			return;
+		}
 		GUI.Label(new Rect(_screenPosition.x, _screenPosition.y, Width, Height), _fsm.CurrentStateKey.ToString(), GuiStyle);
 	}
 }

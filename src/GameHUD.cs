@@ -106,9 +106,12 @@ public class GameHUD : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
     {
-        // With no energy the radio bars freeze at their last values and the drain stops.
+        // With no energy the radio bars freeze at their last values and the drain stops; the energy
+        // bar and result frames still follow.
         if(GameStats.Energy <= 0)
         {
+            createEnergyBarRect();
+            handleResultFrames();
             return;
         }
         

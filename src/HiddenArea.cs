@@ -30,6 +30,7 @@ public class HiddenArea : MonoBehaviour
 	void OnTriggerEnter (Collider other) {
         if (other.tag == "HeroTrigger")
         {
+            originalMaterials.Clear();
             foreach (Renderer r in renderers)
             {
                 // Originals are recorded in the same order as the renderers, so exit can restore

@@ -49,7 +49,7 @@ public class Mover : MonoBehaviour
         if (isMoving)
         {
             // Direction is fixed when a leg starts and is not re-aimed each step.
-            target.position = target.position + direction * MoveSpeed * Time.smoothDeltaTime;
+            target.position = target.position + direction * MoveSpeed * Time.fixedDeltaTime;
 
             // Arrival means within PathPointCompletionDistance, not an exact hit, since steps can
             // overshoot.
@@ -64,7 +64,7 @@ public class Mover : MonoBehaviour
         }
         else
         {
-            timeCounter -= Time.smoothDeltaTime;
+            timeCounter -= Time.fixedDeltaTime;
             if (timeCounter <= 0)
             {
                 isMoving = true;

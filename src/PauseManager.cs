@@ -61,8 +61,8 @@ public class PauseManager : MonoBehaviour
 			// The translation also equals guiScale in pixels, e.g. (2,2) at scale 2.
 			GUI.matrix = Matrix4x4.TRS( new Vector3(guiMatrixScale.x, guiMatrixScale.y, 0), Quaternion.identity, guiMatrixScale);
 
-			// Button rects are in the scaled 480-high space.
-			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), PauseBackgroundImage, ScaleMode.ScaleToFit);
+			// Button rects are in the scaled 480-high space, so the background is sized in it too.
+			GUI.DrawTexture(new Rect(0, 0, Screen.width / guiScale, Screen.height / guiScale), PauseBackgroundImage, ScaleMode.ScaleToFit);
 			
 			if(GUI.Button(PlayButtonRect, string.Empty, PlayButtonSytle))
 			{

@@ -69,9 +69,10 @@ public class TextureAnimator : MonoBehaviour
 		if(!animationInfos.ContainsKey(name))
 		{
 			Debug.LogError("TextureAnimator::SetAnimation -> Animation named \"" + name + "\" was not found");
+			// An unknown name leaves the previous selection in place.
+			return;
 		}
 		
-		// An unknown name still throws after the log, leaving the previous selection in place.
 		currentAnimationInfo = animationInfos[name];
 	}
 	

@@ -87,6 +87,15 @@ public class HudTests : LevelTest
     }
 
     [Fact]
+    public void ThePauseBackgroundFitsAScreenTallerThanTheLayout()
+    {
+        Screen.SetResolution(1600, 960, false);
+        Run("press Escape");
+        Rect background = Host.Drawn.Find(draw => draw.Text == "PauseBackground").Rect;
+        Assert.Equal(new Vector2(1600, 960), new Vector2(background.width, background.height));
+    }
+
+    [Fact]
     public void AWallBetweenCameraAndHeroTurnsTransparentAndARoofWhileTheHeroIsUnder()
     {
         Run("press G");

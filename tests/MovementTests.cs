@@ -30,6 +30,17 @@ public class MovementTests : GameTest
     }
 
     [Fact]
+    public void MoverKeepsItsSpeedWhenFramesAreLongerThanTheFixedStep()
+    {
+        Mover mover = Mover();
+        for (int frame = 0; frame < 4; frame++)
+        {
+            Host.Frame(0.05f);
+        }
+        Assert.InRange(mover.transform.position.x, 1.5f, 2.5f);
+    }
+
+    [Fact]
     public void MoverLeavesItsRidersWhenItsObjectIsDestroyed()
     {
         Mover mover = Mover();

@@ -7,8 +7,15 @@ namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width { get { return 800; } }
-        public static int height { get { return 480; } }
+        public static int width { get; private set; }
+        public static int height { get; private set; }
+
+        /// <summary>The host starts each run at 800 × 480.</summary>
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+        }
     }
 
     public class Camera : Behaviour

@@ -11,6 +11,9 @@ namespace UnityEngine
     {
         public static float deltaTime { get; private set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
+        public static float fixedDeltaTime { get { return 0.02f; } }
+        /// <summary>Frame time not yet run as fixed steps.</summary>
+        internal static float fixedTimeDue;
         public static float time { get; private set; }
         public static float timeSinceLevelLoad { get; internal set; }
 
@@ -24,6 +27,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             deltaTime = 0;
+            fixedTimeDue = 0;
             time = 0;
             timeSinceLevelLoad = 0;
         }
