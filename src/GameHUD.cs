@@ -288,7 +288,7 @@ public class GameHUD : MonoBehaviour
     {
         // Can exceed 1 if Energy passes MaxEnergy elsewhere; IncreaseEnergy clamps its own
         // additions. A MaxEnergy of 0 gives a division by zero.
-        float ratio = (float)GameStats.Energy / (float)MaxEnergy;
+        float ratio = (float)GameStats.Energy / MaxEnergy;
         
         // At the boundary (ratio equal to LowEnergyRatio) the low texture is used.
         _currentEnergyTexture = (ratio <= LowEnergyRatio) ? LowEnergyTexture : GoodEnergyTexture;

@@ -125,7 +125,7 @@ public class GuiManager : MonoBehaviour
         var displayRect = ScreenMessageRect;
         // Time left over duration runs 1 to 0, so the sine covers about frequency-factor cycles.
         // With 3 s, factor 60 and amplitude 5, the text starts bouncing 5 px fast and calms down.
-        displayRect.y += _currentMessageSinAmplitude * Mathf.Sin(_currentMessageFrequencyFactor * 2 * Mathf.PI * (_screenMessageTimeCount / (float)ScreenMessageDuration));
+        displayRect.y += _currentMessageSinAmplitude * Mathf.Sin(_currentMessageFrequencyFactor * 2 * Mathf.PI * (_screenMessageTimeCount / ScreenMessageDuration));
 
         GUI.Label(displayRect, _screenMessage, ScreenMessageStyle);
     }

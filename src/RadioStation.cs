@@ -69,7 +69,7 @@ public class RadioStation
         }
     }
 
-    public RadioStationStates State { get { return (RadioStationStates)(int)_fsm.CurrentStateKey; } }
+    public RadioStationStates State { get { return (RadioStationStates)_fsm.CurrentStateKey; } }
     /// <summary>
     /// Seconds since the last beat, used to judge how close an input was.
     /// </summary>

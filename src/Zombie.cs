@@ -80,11 +80,7 @@ public class Zombie : MonoBehaviour
 
 	public Vector3 Position { get { return transform.position; } set{ transform.position = value; } }
 	public Vector3 Center { get { return CenterTransform.position;} }
-	/// <summary>
-	/// The state key is cast through int, so ZombieStates values must match the keys the FSM was
-	/// given.
-	/// </summary>
-	public ZombieStates State { get { return (ZombieStates)(int)_fsm.CurrentStateKey; } }
+	public ZombieStates State { get { return (ZombieStates)_fsm.CurrentStateKey; } }
 	public bool MovesOnTrance { get { return PathPoints.Length >= MIN_PATH_POINTS; } }
 
 
@@ -297,7 +293,7 @@ public class Zombie : MonoBehaviour
 	{
 
 		// Counts only first-time annoyance from trance, not a return from engage.
-		if ((ZombieStates)(int)_fsm.PreviousStateKey == ZombieStates.Trance) {
+		if ((ZombieStates)_fsm.PreviousStateKey == ZombieStates.Trance) {
 			GameStats.ZombiesMolested++;		
 		}
 
