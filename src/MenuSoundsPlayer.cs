@@ -31,17 +31,17 @@ public class MenuSoundsPlayer : MonoBehaviour
     /// </summary>
     public void PlaySoundOneShot(AudioClip clip)
     {
-        SfxPlayer.audio.PlayOneShot(clip, SelectionSoundVolume * Config.SfxVolumeRatio);
+        SfxPlayer.PlayOneShot(clip, SelectionSoundVolume * Config.SfxVolumeRatio);
     }
 
     public void PlaySelectionSound()
     {
-        SfxPlayer.audio.PlayOneShot(SelectionSound, SelectionSoundVolume * Config.SfxVolumeRatio);
+        SfxPlayer.PlayOneShot(SelectionSound, SelectionSoundVolume * Config.SfxVolumeRatio);
     }
 
     public void PlayBackSound()
     {
-        SfxPlayer.audio.PlayOneShot(BackSound, BackSoundVolume * Config.SfxVolumeRatio);
+        SfxPlayer.PlayOneShot(BackSound, BackSoundVolume * Config.SfxVolumeRatio);
     }
 
     #endregion PUBLIC METHODS

@@ -36,7 +36,7 @@ public class Mover : MonoBehaviour
         if (PathPoints.Length != StopDurations.Length)
             Debug.LogError("Your PathPoints do not math your StopDurations in quantity");
 
-        direction = PathPoints[currentPathPointIndex].position - target.gameObject.transform.position;
+        direction = PathPoints[currentPathPointIndex].position - target.position;
         direction.Normalize();
 
         // Normalize yields zero when already at the first point, so aim at the next one instead.
@@ -85,7 +85,7 @@ public class Mover : MonoBehaviour
         if (currentPathPointIndex > PathPoints.Length - 1)
             currentPathPointIndex = 0;
 
-        direction = PathPoints[currentPathPointIndex].position - target.gameObject.transform.position;
+        direction = PathPoints[currentPathPointIndex].position - target.position;
         direction.Normalize();
     }
 }

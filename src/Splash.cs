@@ -33,7 +33,7 @@ public class Splash : MonoBehaviour
         Config.MusicVolumeRatio = PlayerPrefs.GetFloat("MusicVolume", 1f);
         Config.SfxVolumeRatio = PlayerPrefs.GetFloat("SfxVolume", 1f);
         Config.SpeechVolumeRatio = PlayerPrefs.GetFloat("SpeechVolume", 1f);
-        Config.HelpEnabled = PlayerPrefs.GetInt("HelpEnabled", 1) == 1 ? true : false;
+        Config.HelpEnabled = PlayerPrefs.GetInt("HelpEnabled", 1) == 1;
     }
 
 

@@ -10,6 +10,6 @@ public class Z : MonoBehaviour
 	private void Update()
 	{
         // zPos is not used; z is always set to 0.
-        this.gameObject.transform.position = new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y, 0);
+        transform.position = new Vector3(transform.position.x, transform.position.y, 0);
 	}
 }

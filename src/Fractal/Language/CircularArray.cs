@@ -145,8 +145,7 @@ namespace Fractal.Language
                 foreach(int val in values)  sum += val;
                 
                 // Rounds up, so sums 7 over 2 slots give 4; slots never written add 0 to the sum.
-                int roundedAverage = Mathf.CeilToInt((float)sum/size);
-                return roundedAverage;
+                return Mathf.CeilToInt((float)sum/size);
             }
         }
     }
@@ -161,8 +160,7 @@ namespace Fractal.Language
                 float sum = 0;
                 foreach(float val in values)  sum += val;
                 
-                float average = sum / size;
-                return average;
+                return sum / size;
             }
         }
     }
