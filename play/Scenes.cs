@@ -10,7 +10,7 @@ namespace Play
     /// </summary>
     public static partial class Scenes
     {
-        static readonly Rect FullScreen = new Rect(0, 0, 800, 480);
+        static readonly Rect FullScreen = new Rect(0, 0, Config.SCREEN_DEFAULT_WIDTH, Config.SCREEN_DEFAULT_HEIGHT);
         static readonly Rect BackButton = new Rect(20, 400, 150, 60);
 
         /// <summary>Clears the engine and registers the scenes, the layers and the assets.</summary>

@@ -191,19 +191,19 @@ public class GameHUD : MonoBehaviour
         if(_counterMaxValue == 9)
         {
             // Depth 100 on every draw; order of calls still decides what lies on top.
-            GUI.DrawTexture (new Rect(0, 0, 800, 480), BeatFrame, ScaleMode.StretchToFill, true, 100);
+            GUI.DrawTexture (new Rect(0, 0, Config.SCREEN_DEFAULT_WIDTH, Config.SCREEN_DEFAULT_HEIGHT), BeatFrame, ScaleMode.StretchToFill, true, 100);
         }
         else
         {
-            GUI.DrawTexture (new Rect(0, 0, 800, 480), Frame, ScaleMode.StretchToFill, true, 100);
+            GUI.DrawTexture (new Rect(0, 0, Config.SCREEN_DEFAULT_WIDTH, Config.SCREEN_DEFAULT_HEIGHT), Frame, ScaleMode.StretchToFill, true, 100);
         }
         
         if(_currentResultFrame != null)
         {
-            GUI.DrawTexture (new Rect(0, 0, 800, 480), _currentResultFrame, ScaleMode.StretchToFill, true, 100);
+            GUI.DrawTexture (new Rect(0, 0, Config.SCREEN_DEFAULT_WIDTH, Config.SCREEN_DEFAULT_HEIGHT), _currentResultFrame, ScaleMode.StretchToFill, true, 100);
         }
        
-        GUI.DrawTexture (new Rect(0, 388, 800, 92), BlackRectangle, ScaleMode.StretchToFill, true, 100);
+        GUI.DrawTexture (new Rect(0, 388, Config.SCREEN_DEFAULT_WIDTH, 92), BlackRectangle, ScaleMode.StretchToFill, true, 100);
         
         if(GameStats.Energy > 0)
         {
@@ -220,7 +220,7 @@ public class GameHUD : MonoBehaviour
         // Drawn before the boombox art so the art sits over the bar.
         GUI.DrawTexture(_energyBarRect, _currentEnergyTexture);
         
-        GUI.DrawTexture (new Rect(0, 388, 800, 92), (GameStats.Energy > 0)? Boombox : BoomboxOff, ScaleMode.StretchToFill, true, 100);
+        GUI.DrawTexture (new Rect(0, 388, Config.SCREEN_DEFAULT_WIDTH, 92), (GameStats.Energy > 0)? Boombox : BoomboxOff, ScaleMode.StretchToFill, true, 100);
         // The dial follows the tweened DialObject x, offset by 62 pixels.
         GUI.DrawTexture(new Rect(62 + _dialObject.transform.position.x, 418, 8, 62), Dial, ScaleMode.StretchToFill, true, 100);
     }

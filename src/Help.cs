@@ -11,10 +11,10 @@ public class Help : MonoBehaviour
     void OnGUI()
     {
         // Same 800 by 480 layout scaled by screen height as the credits.
-        float factor = Screen.height / 480.0f;
+        float factor = Config.ScreenHeightRatio;
         Vector3 screenScale = new Vector3(factor, factor, 1);
         GUI.matrix = Matrix4x4.TRS(new Vector3(screenScale.x, screenScale.y, 0), Quaternion.identity, screenScale);
-        GUI.DrawTexture(new Rect(0, 0, 800, 480), HelpImage);
+        GUI.DrawTexture(new Rect(0, 0, Config.SCREEN_DEFAULT_WIDTH, Config.SCREEN_DEFAULT_HEIGHT), HelpImage);
 
         if (GUI.Button(BackButtonRect, string.Empty, BackButtonStyle))
         {

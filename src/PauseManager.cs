@@ -55,7 +55,7 @@ public class PauseManager : MonoBehaviour
 		if(IsPaused)
 		{
 			// Layout targets a 480-pixel-high screen; e.g. a 960-pixel-high screen gives scale 2.
-			float guiScale = (Screen.height / 480f);
+			float guiScale = Config.ScreenHeightRatio;
 			
 			Vector3 guiMatrixScale = new Vector3(guiScale, guiScale, 1);
 			// The translation also equals guiScale in pixels, e.g. (2,2) at scale 2.

@@ -128,7 +128,7 @@ public class TextNarrator : MonoBehaviour {
 	void OnGUI( )
 	{
 		// Same 480-pixel-high layout scaling as the pause menu.
-		float guiScale = (Screen.height / 480f);
+		float guiScale = Config.ScreenHeightRatio;
 			
 		Vector3 guiMatrixScale = new Vector3(guiScale, guiScale, 1);
 		GUI.matrix = Matrix4x4.TRS( new Vector3(guiMatrixScale.x, guiMatrixScale.y, 0), Quaternion.identity, guiMatrixScale);
