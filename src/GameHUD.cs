@@ -30,13 +30,13 @@ public class GameHUD : MonoBehaviour
     public Texture BeatFrame;
     
     /// <summary>
-    /// Index into _stations below, so it must stay within 0..2.
+    /// Index into _stationDialPositions below, so it must stay within 0..2.
     /// </summary>
     public int currentStationObjectIndex = 0;
     
     public Rect SoundBarBaseRect;
     public Rect SoundBarSmallBaseRect;
-    private float[] _stations;
+    private float[] _stationDialPositions;
     
     private int _counter = 0;
     /// <summary>
@@ -78,11 +78,11 @@ public class GameHUD : MonoBehaviour
     {
         // Dial x positions for each station, one per station; BoomBox.RadioStationsAmount must not
         // exceed this length.
-        _stations = new float[3];
+        _stationDialPositions = new float[3];
         
-        _stations[0] = 55;
-        _stations[1] = 115;
-        _stations[2] = 195;
+        _stationDialPositions[0] = 55;
+        _stationDialPositions[1] = 115;
+        _stationDialPositions[2] = 195;
         
         _dialObject = new GameObject("DialGameObject", typeof(DialObject));
         _dialObject.transform.localPosition = new Vector3(55, 0, 0);
@@ -240,8 +240,8 @@ public class GameHUD : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Tweens the dial to the station's x over one second; the index must be 0..2 or _stations
-    /// throws.
+    /// Tweens the dial to the station's x over one second; the index must be 0..2 or
+    /// _stationDialPositions throws.
     /// </summary>
     public void OnNewRadioStation(object dispatcher, int stationIndex)
     {
@@ -250,7 +250,7 @@ public class GameHUD : MonoBehaviour
         //Moving Dial
         iTween.MoveTo(_dialObject, new Hashtable() 
         {
-            {"x", _stations[currentStationObjectIndex]},
+            {"x", _stationDialPositions[currentStationObjectIndex]},
             {"time", 1f},
             {"transition", "linear"},
             {"oncomplete", "OnRatioStationMoveComplete"}

@@ -90,7 +90,7 @@ public class GuiManager : MonoBehaviour
     /// A new message replaces the current one and restarts both the timer and the wobble at full
     /// strength.
     /// </summary>
-    public void OnScreenMessage(object listener, string message, Color color)
+    public void OnScreenMessage(object dispatcher, string message, Color color)
     {
         _screenMessageTimeCount = ScreenMessageDuration;
         _screenMessage = message;

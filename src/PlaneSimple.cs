@@ -37,8 +37,8 @@ public class PlaneSimple : MonoBehaviour
 		_height = planeHeight;
 		
 		// Each call assigns a fresh mesh to the MeshFilter.
-		Mesh _plane = new Mesh();
-		GetComponent<MeshFilter>().mesh = _plane;
+		Mesh plane = new Mesh();
+		GetComponent<MeshFilter>().mesh = plane;
 		
 		Vector3[] vertices = new Vector3[4];
 		
@@ -49,7 +49,7 @@ public class PlaneSimple : MonoBehaviour
 		vertices[2] = new Vector3(0, 0, 0);
 		vertices[3] = new Vector3(_width, 0, 0);
 		
-		_plane.vertices = vertices;
+		plane.vertices = vertices;
 		
 		Vector2[] uvs = new Vector2[4];
 		
@@ -58,7 +58,7 @@ public class PlaneSimple : MonoBehaviour
 		uvs[2] = new Vector2(0, 1.0f);
 		uvs[3] = new Vector2(1.0f, 1.0f);
 		
-		_plane.uv = uvs;
+		plane.uv = uvs;
 		
 		int[] tris = new int[6];
 		
@@ -72,10 +72,10 @@ public class PlaneSimple : MonoBehaviour
 		tris[4] = 3;
 		tris[5] = 1;
 		
-		_plane.triangles = tris;
+		plane.triangles = tris;
 		
 		// Normals are derived from the triangles set above.
-		_plane.RecalculateNormals( );
+		plane.RecalculateNormals( );
 	}
 	
 	public void SetMaterial(string materialPath)

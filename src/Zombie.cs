@@ -392,7 +392,7 @@ public class Zombie : MonoBehaviour
 	
 	void attackUpdate ()
 	{
-		playBitSoundsAfterTimedSilence ();
+		playBiteSoundsAfterTimedSilence ();
 	}
 	
 	void attackLeave ()
@@ -576,7 +576,7 @@ public class Zombie : MonoBehaviour
 		}
 	}
 	
-	private void playBitSoundsAfterTimedSilence ()
+	private void playBiteSoundsAfterTimedSilence ()
 	{
 		
 		if (!audio.isPlaying) {
