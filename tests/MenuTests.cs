@@ -182,4 +182,30 @@ public class MenuTests : GameTest
         Run("press Escape");
         Assert.Equal("Level01", Scene);
     }
+
+    [Fact]
+    public void LoadingFadeScreenFadesOutLoadsTheGivenLevelAndFadesBackIn()
+    {
+        Host.Scenes["Fade"] = () =>
+        {
+            LoadingFadeScreen screen = new GameObject("Fade").AddComponent<LoadingFadeScreen>();
+            screen.FadeLength = 0.5f;
+            screen.FadeTexture = new Texture2D(2, 2) { name = "Black" };
+        };
+        Host.Load("Fade");
+        LoadingFadeScreen fade = Find<LoadingFadeScreen>("Fade");
+        Object.DontDestroyOnLoad(fade);
+        Run("wait 0.1");
+        Assert.False(Shows("Black"));
+
+        fade.LoadLevel("Credits");
+        Run("wait 0.26");
+        Assert.InRange(Host.Drawn.Find(draw => draw.Text == "Black").Color.a, 0.45f, 0.55f);
+        Run("wait 0.26");
+        Assert.Equal("Credits", Application.loadedLevelName);
+        Run("wait 0.24");
+        Assert.InRange(Host.Drawn.Find(draw => draw.Text == "Black").Color.a, 0.45f, 0.55f);
+        Run("wait 0.26");
+        Assert.False(Shows("Black"));
+    }
 }

@@ -81,4 +81,22 @@ public class ZombieTests : LevelTest
         Assert.True(RunUntil(() => Zombie.State == ZombieStates.Engage, 0.4f));
         Assert.False(Zombie.StunnedIcon.activeSelf);
     }
+
+    [Fact]
+    public void AFailedTapShootsABadWaveThatAnnoysAZombie()
+    {
+        Zombie zombie = Find<Zombie>("Zombie");
+        Assert.True(RunUntil(() => Shows("Missed!"), 5));
+        // Between two beats, farther than GoodInputDifference from both.
+        float tap = BoomBox.CurrentStation.PreviousBeat + 0.45f;
+        RunUntil(() => Time.timeSinceLevelLoad + 0.02f >= tap, 1);
+        Run("press Space");
+        GameObject wave = GameObject.Find("BadWave");
+        Assert.Equal(Hero.Position, wave.transform.position);
+        Assert.False(Shows("Good!"));
+
+        Assert.True(RunUntil(() => zombie.State == ZombieStates.Annoyed, 2));
+        Assert.True(wave.activeSelf);
+        Assert.NotNull(GameObject.Find("BadWaveImpact"));
+    }
 }
